@@ -1,0 +1,118 @@
+using UnityEngine;
+
+/// <summary>
+/// The tongue's root on the role. Each activation is one lick: the tip runs out along the role's
+/// facing to tongueLenght and comes back; back at the mouth the object switches itself off and the
+/// cooldown starts.
+/// </summary>
+public class TongueParent : MonoBehaviour
+{
+    [HideInInspector]
+    public bool catchObstacle;
+    [HideInInspector]
+    public Transform catchTarget;
+    [HideInInspector]
+    public bool isBack;
+    RoleFunction rf;
+    Transform tongue;
+    float length;
+    float speed=2000;
+    int tongueLenght=450;
+    Vector3 obstaclePoint;
+    bool oneRun;
+
+    void Awake()
+    {
+        rf=transform.parent.GetComponent<RoleFunction>();
+        tongue=transform.Find("tongue");
+    }
+
+    void OnEnable()
+    {
+        // The object is active when the role is built, and RoleFunction.Start switches it off, so
+        // the first activation is not a lick.
+        if(!oneRun)
+        {
+            oneRun=true;
+            return;
+        }
+        Init();
+        MusicManager._instance.SoundManager(rf._audio,0);
+    }
+
+    public void Init()
+    {
+        isBack=false;
+        catchObstacle=false;
+        catchTarget=null;
+        length=0;
+        tongue.localPosition=Vector3.zero;
+    }
+
+    /// <summary>
+    /// Holds the tip on an obstacle; the role is then pulled along the tongue to it.
+    /// </summary>
+    public void CatchObstacle()
+    {
+        catchObstacle=true;
+        obstaclePoint=rf.transform.localPosition+rf.transform.up*length;
+        rf.col.enabled=false;
+        rf.isWalk=false;
+    }
+
+    void Update()
+    {
+        if(catchObstacle&&!isBack)
+        {
+            // Distances are in the role's parent space; the tip's local offset is divided by the
+            // body scale.
+            rf.transform.localPosition=Vector2.MoveTowards(rf.transform.localPosition,obstaclePoint,speed*Time.deltaTime);
+            length=Vector2.Distance(rf.transform.localPosition,obstaclePoint);
+            if(length<=rf.widget.localSize.x*0.5f*rf.bodyScale)
+            {
+                Back();
+                return;
+            }
+        }
+        else if(!isBack)
+        {
+            length+=speed*Time.deltaTime;
+            if(length>=tongueLenght)
+            {
+                length=tongueLenght;
+                isBack=true;
+            }
+        }
+        else
+        {
+            length-=speed*Time.deltaTime;
+            if(length<=0)
+            {
+                Back();
+                return;
+            }
+        }
+        tongue.localPosition=new Vector2(0,length/rf.transform.localScale.y);
+    }
+
+    /// <summary>
+    /// Ends the lick: the tongue is hidden and cools down, and a role pulled to an obstacle checks
+    /// the side it landed on.
+    /// </summary>
+    public void Back()
+    {
+        catchTarget=null;
+        tongue.localPosition=Vector3.zero;
+        gameObject.SetActive(false);
+        rf.tongueCooling=true;
+        if(catchObstacle)
+        {
+            catchObstacle=false;
+            if(!rf.isCaught)
+            {
+                rf.col.enabled=true;
+                rf.DetectionArea();
+            }
+        }
+    }
+}
