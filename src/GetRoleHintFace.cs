@@ -27,9 +27,13 @@ public class GetRoleHintFace : MonoBehaviour {
         priceLabel=container.Find("priceLabel").GetComponent<UILabel>();
 
         closeBtn=container.Find("closeBtn").GetComponent<UIButton>();
-        closeBtn.onClick.Add(new EventDelegate(this,"OnCloseClick"));
         confirmBtn=container.Find("confirmBtn").GetComponent<UIButton>();
-        confirmBtn.onClick.Add(new EventDelegate(this,"OnConfirmClick"));
+        // The lookups run at every opening; the handlers are added only at the first.
+        if(confirmBtn.onClick.Count==0)
+        {
+            closeBtn.onClick.Add(new EventDelegate(this,"OnCloseClick"));
+            confirmBtn.onClick.Add(new EventDelegate(this,"OnConfirmClick"));
+        }
 
         goldNotEnoughAlpha=transform.Find("goldNotEnough").GetComponent<TweenAlpha>();
         goldNotEnoughAlpha.enabled=false;

@@ -203,6 +203,7 @@ public class Menu : MonoBehaviour
             PlayerPrefs.SetInt("music", 0);
             transform.parent.GetComponent<AudioSource>().enabled = false;
         }
+        MusicManager._instance.music = PlayerPrefs.GetInt("music");
     }
 
     /// <summary>
@@ -217,8 +218,8 @@ public class Menu : MonoBehaviour
 
     public static void BtnSoundManager(UIButton btn)
     {
-        // A missing "sound" key reads as 0, which disables the button's click sound.
-        if(PlayerPrefs.GetInt("sound")==0)
+        // Button clicks follow the music switch: a saved "music" of 0 disables the click sound.
+        if(PlayerPrefs.GetInt("music")==0)
         {
             btn.GetComponent<UIPlaySound>().enabled = false;
         }else

@@ -27,9 +27,9 @@ public class Role_4_Anim : MonoBehaviour
         // The tail flips 180° about Y on a random phase and period, so several roles do not move
         // in step.
         InvokeRepeating("Shake",Random.Range(0f,1f),Random.Range(0.3f,0.4f));
-        // In the menu, feet walk constantly on a timer. In a match, they step only while
-        // RoleFunction reports walking.
-        if(SceneManager.GetActiveScene().name=="Menu")
+        // A portrait, which has no RoleFunction, walks constantly on a timer. A creature in a match
+        // steps only while RoleFunction reports walking.
+        if(GetComponent<RoleFunction>()==null)
         {
             isGame=false;
             InvokeRepeating("Walk",Random.Range(0f,1f),Random.Range(0.3f,0.4f));
