@@ -323,6 +323,7 @@ public static class Scenes
         GameObject gem = Sprite(null, "diamond", "diamond", 30, 30);
         Tween<TweenScale>(gem, Vector3.zero, new Vector3(1, 1, 1), 0.3f, UITweener.Style.Once);
         Box(gem, 40, 40, true);
+        gem.GetComponent<BoxCollider2D>().enabled = false;
         gem.AddComponent<Diamond>();
         return gem;
     }
