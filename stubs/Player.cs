@@ -157,9 +157,14 @@ public static class Player
         UILabel label = go.GetComponent<UILabel>();
         UISprite sprite = go.GetComponent<UISprite>();
         UISlider slider = go.GetComponent<UISlider>();
-        if (label != null && label.enabled) { text.AppendLine(where + label.text); }
+        if (label != null && label.enabled) { text.AppendLine(where + label.text + (label.color == Color.white ? "" : " " + Hex(label.color))); }
         if (sprite != null && sprite.enabled) { text.AppendLine(where + sprite.spriteName); }
         if (slider != null && slider.enabled) { text.AppendLine(where + slider.value.ToString("0.##", CultureInfo.InvariantCulture)); }
         foreach (Transform child in go.transform.children) { Show(child.gameObject, path + "/" + child.name, text); }
+    }
+
+    static string Hex(Color c)
+    {
+        return "#" + ((int)Math.Round(c.r * 255)).ToString("X2") + ((int)Math.Round(c.g * 255)).ToString("X2") + ((int)Math.Round(c.b * 255)).ToString("X2");
     }
 }

@@ -24,16 +24,16 @@ public static class Scenes
         return go;
     }
 
-    static GameObject Label(GameObject parent, string name, string text)
+    static GameObject Label(GameObject parent, string name, string text, float x = 0, float y = 0)
     {
-        GameObject go = Node(parent, name, typeof(UILabel));
+        GameObject go = Node(parent, name, x, y, typeof(UILabel));
         go.GetComponent<UILabel>().text = text;
         return go;
     }
 
-    static GameObject Sprite(GameObject parent, string name, string spriteName, int width, int height)
+    static GameObject Sprite(GameObject parent, string name, string spriteName, int width, int height, float x = 0, float y = 0)
     {
-        GameObject go = Node(parent, name, typeof(UISprite));
+        GameObject go = Node(parent, name, x, y, typeof(UISprite));
         UISprite sprite = go.GetComponent<UISprite>();
         sprite.spriteName = spriteName;
         sprite.width = width;
@@ -103,10 +103,10 @@ public static class Scenes
         GameObject info = Node(menu, "playerInfo", -450, 280);
         Node(info, "headFrame", typeof(UIButton));
         Node(info, "redPoint");
-        Label(info, "nameLabel", "").transform.localPosition = new Vector3(120, 20, 0);
-        Label(info, "lvLabel", "Lv.1").transform.localPosition = new Vector3(120, -20, 0);
-        Label(info, "expLabel", "0/20").transform.localPosition = new Vector3(220, -20, 0);
-        Label(info, "goldLabel", "").transform.localPosition = new Vector3(400, 0, 0);
+        Label(info, "nameLabel", "", 120, 20);
+        Label(info, "lvLabel", "Lv.1", 120, -20);
+        Label(info, "expLabel", "0/20", 220, -20);
+        Label(info, "goldLabel", "", 400, 0);
         Node(info, "expSlider", 220, -40, typeof(UISlider));
 
         GameObject shop = Off(Node(root, "shopFace", 1280, 0, typeof(ShopFace)));
@@ -118,8 +118,8 @@ public static class Scenes
         {
             GameObject item = Node(roles, "item_" + i, -450 + 300 * i, 0, typeof(RoleShow));
             Label(Node(item, "getBtn", 0, -150, typeof(UIButton), typeof(UISprite), typeof(UIPlaySound), typeof(UIButtonScale)), "Label", "");
-            Label(item, "nameLabel", "").transform.localPosition = new Vector3(0, 150, 0);
-            Label(item, "priceLabel", "").transform.localPosition = new Vector3(0, -100, 0);
+            Label(item, "nameLabel", "", 0, 150);
+            Label(item, "priceLabel", "", 0, -100);
             Node(item, "starSprite");
         }
         Node(shop, "backBtn", -560, 300, typeof(UIButton), typeof(UIPlaySound));
@@ -129,7 +129,7 @@ public static class Scenes
         container.transform.localScale = Vector3.zero;
         Tween<TweenScale>(container, Vector3.zero, new Vector3(1, 1, 1), 0.2f, UITweener.Style.Once);
         Node(container, "starSprite", 0, 60);
-        Label(container, "priceLabel", "").transform.localPosition = new Vector3(0, -60, 0);
+        Label(container, "priceLabel", "", 0, -60);
         Node(container, "closeBtn", 200, 150, typeof(UIButton), typeof(UIPlaySound));
         Node(container, "confirmBtn", 0, -150, typeof(UIButton), typeof(UIPlaySound));
         GameObject notEnough = Sprite(hint, "goldNotEnough", "金币不足", 300, 60);
@@ -139,8 +139,8 @@ public static class Scenes
         Tween<TweenScale>(guide, new Vector3(1, 1, 1), Vector3.zero, 0.3f, UITweener.Style.Once);
         guide.AddComponent<UI2DSprite>();
         guide.GetComponent<GuideFace>().nextSprite = new UnityEngine.Sprite { name = "guide_1" };
-        Node(guide, "nextBtn", 500, -300, typeof(UIButton));
-        Off(Node(guide, "finishBtn", 500, -300, typeof(UIButton)));
+        Sprite(guide, "nextBtn", "nextBtn", 150, 60, 500, -300).AddComponent<UIButton>();
+        Off(Sprite(guide, "finishBtn", "finishBtn", 150, 60, 500, -300)).AddComponent<UIButton>();
         return new List<GameObject> { root };
     }
 
@@ -168,8 +168,8 @@ public static class Scenes
 
         GameObject camera = Node(root, "Camera", typeof(AudioSource), typeof(CameraFollow));
         Node(Node(camera, "Joystick", -500, -250), "thumb");
-        Node(camera, "tongueBtn", 550, -250, typeof(UIEventListener));
-        Node(camera, "pawBtn", 400, -250, typeof(UIEventListener));
+        Sprite(camera, "tongueBtn", "tongueBtn", 120, 120, 550, -250).AddComponent<UIEventListener>();
+        Sprite(camera, "pawBtn", "pawBtn", 120, 120, 400, -250).AddComponent<UIEventListener>();
         Off(Sprite(camera, "mark", "mark", 1280, 720));
         GameObject rebirth = Off(Sprite(camera, "rebirthTime", "rebirthTime", 200, 200));
         rebirth.AddComponent<UISpriteAnimation>();
@@ -182,12 +182,10 @@ public static class Scenes
         Label(Node(score, "teamBWeightSprite", 150, 320), "teamBLabel", "0");
         GameObject playerInfo = Node(score, "playerInfo", -500, 320);
         Label(playerInfo, "weightLabel", "10");
-        Label(playerInfo, "killLabel", "0").transform.localPosition = new Vector3(0, -40, 0);
-        GameObject timer = Label(score, "timerLabel", "03 : 30");
-        timer.transform.localPosition = new Vector3(0, 260, 0);
+        Label(playerInfo, "killLabel", "0", 0, -40);
+        GameObject timer = Label(score, "timerLabel", "03 : 30", 0, 260);
         Tween<TweenScale>(timer, new Vector3(1, 1, 1), new Vector3(1.3f, 1.3f, 1), 0.5f, UITweener.Style.PingPong);
-        GameObject timerSprite = Sprite(score, "timerSprite", "timerRed", 200, 60);
-        timerSprite.transform.localPosition = new Vector3(0, 260, 0);
+        GameObject timerSprite = Sprite(score, "timerSprite", "timerRed", 200, 60, 0, 260);
         timerSprite.GetComponent<UISprite>().alpha = 0;
         Tween<TweenAlpha>(timerSprite, Vector3.zero, new Vector3(1, 0), 0.5f, UITweener.Style.PingPong);
         GameObject rank = Node(score, "realRankContainer", 500, 300);
@@ -195,7 +193,7 @@ public static class Scenes
         {
             GameObject row = Node(rank, "rank_" + i, 0, -30 * i, typeof(RealRank));
             Label(row, "nameLabel", "");
-            Label(row, "killsLabel", "").transform.localPosition = new Vector3(100, 0, 0);
+            Label(row, "killsLabel", "", 100, 0);
         }
 
         GameObject result = Node(camera, "resultFace", 0, 720, typeof(ResultFace));
@@ -204,27 +202,27 @@ public static class Scenes
         {
             GameObject row = Node(result, "row_" + i, i < 5 ? -320 : 320, 200 - 90 * (i % 5), typeof(ScoreInfo));
             Node(row, "headFrame", -200, 0, typeof(UIWidget));
-            Label(row, "nameLabel", "").transform.localPosition = new Vector3(-80, 0, 0);
-            Label(row, "weightLabel", "").transform.localPosition = new Vector3(60, 0, 0);
-            Label(row, "killsLabel", "").transform.localPosition = new Vector3(160, 0, 0);
+            Label(row, "nameLabel", "", -80, 0);
+            Label(row, "weightLabel", "", 60, 0);
+            Label(row, "killsLabel", "", 160, 0);
             Off(Sprite(row, "mvp", "mvp", 60, 40));
         }
         Node(result, "backBtn", -200, -300, typeof(UIButton));
         Node(result, "restartBtn", 200, -300, typeof(UIButton));
-        Label(result, "teamAWeightLabel", "").transform.localPosition = new Vector3(-320, 300, 0);
-        Label(result, "teamBWeightLabel", "").transform.localPosition = new Vector3(320, 300, 0);
-        Sprite(result, "resultSprite", "", 300, 100).transform.localPosition = new Vector3(0, 300, 0);
+        Label(result, "teamAWeightLabel", "", -320, 300);
+        Label(result, "teamBWeightLabel", "", 320, 300);
+        Sprite(result, "resultSprite", "", 300, 100, 0, 300);
 
         GameObject reward = Off(Sprite(camera, "rewardFace", "rewardFace", 600, 500));
         reward.transform.localScale = Vector3.zero;
         Tween<TweenScale>(reward, Vector3.zero, new Vector3(1, 1, 1), 0.3f, UITweener.Style.Once);
         reward.AddComponent<AudioSource>();
         reward.AddComponent<RewardFace>();
-        Sprite(reward, "headFrame", "headFrame", 150, 150).transform.localPosition = new Vector3(0, 100, 0);
-        Sprite(reward, "resultSprite", "", 300, 100).transform.localPosition = new Vector3(0, 220, 0);
+        Sprite(reward, "headFrame", "headFrame", 150, 150, 0, 100);
+        Sprite(reward, "resultSprite", "", 300, 100, 0, 220);
         Node(reward, "confirmBtn", 0, -200, typeof(UIButton));
-        Label(reward, "lvLabel", "").transform.localPosition = new Vector3(-150, -50, 0);
-        Label(reward, "goldLabel", "").transform.localPosition = new Vector3(150, -50, 0);
+        Label(reward, "lvLabel", "", -150, -50);
+        Label(reward, "goldLabel", "", 150, -50);
         GameObject exp = Node(reward, "exp", 0, -120);
         Label(exp, "expLabel", "");
         Node(exp, "expSlider", typeof(UISlider));
@@ -233,8 +231,7 @@ public static class Scenes
 
     static Transform Obstacle(GameObject root, float x, float y)
     {
-        GameObject go = Sprite(root, "Obstacle", "obstacle", 80, 80);
-        go.transform.localPosition = new Vector3(x, y, 0);
+        GameObject go = Sprite(root, "Obstacle", "obstacle", 80, 80, x, y);
         go.tag = "Obstacle";
         Circle(go, 40, false);
         return go.transform;
@@ -253,7 +250,7 @@ public static class Scenes
         }
         switch (path)
         {
-            case "nameLabel": return () => { GameObject go = Label(null, "nameLabel", ""); go.transform.localPosition = new Vector3(0, 80, 0); return go; };
+            case "nameLabel": return () => Label(null, "nameLabel", "", 0, 80);
             case "attack": return Attack;
             case "triggerView": return () => { GameObject go = Node(null, "triggerView", typeof(TriggerView)); Circle(go, 100, true); return go; };
             case "boomEffect": return BoomEffect;
@@ -274,8 +271,8 @@ public static class Scenes
         role.AddComponent<Rigidbody2D>();
         role.AddComponent<AudioSource>();
         role.AddComponent<RoleFunction>();
-        Sprite(role, "eyeSprite", "", 120, 60).transform.localPosition = new Vector3(0, 40, 0);
-        GameObject tip = Node(Node(role, "tongueParent", typeof(TongueParent)), "tongue");
+        Sprite(role, "eyeSprite", "", 120, 60, 0, 40);
+        GameObject tip = Sprite(Node(role, "tongueParent", typeof(TongueParent)), "tongue", "tongue", 60, 60);
         Circle(tip, 30, true);
         tip.AddComponent<Tongue>();
         if (index == 4) { Role4(role); }
@@ -293,9 +290,9 @@ public static class Scenes
     static void Role4(GameObject role)
     {
         role.AddComponent<Role_4_Anim>();
-        Sprite(role, "trail", "role_4_trail", 60, 100).transform.localPosition = new Vector3(0, -110, 0);
-        Sprite(role, "forwardFoot", "role_4_foot", 40, 40).transform.localPosition = new Vector3(60, 50, 0);
-        Sprite(role, "rearFoot", "role_4_foot", 40, 40).transform.localPosition = new Vector3(60, -50, 0);
+        Sprite(role, "trail", "role_4_trail", 60, 100, 0, -110);
+        Sprite(role, "forwardFoot", "role_4_foot", 40, 40, 60, 50);
+        Sprite(role, "rearFoot", "role_4_foot", 40, 40, 60, -50);
     }
 
     static GameObject Attack()

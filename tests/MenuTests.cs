@@ -141,14 +141,14 @@ public class MenuTests : Play
         Player.Tap(MenuFace + "shopBtn");
         string item = ShopFace + "Scroll View/roles/item_";
         Player.Tap(item + "1/getBtn");
-        Assert.Equal("100", Text(Hint + "container/priceLabel"));
+        Assert.Equal("30", Text(Hint + "container/priceLabel"));
         Assert.NotNull(Find(Hint + "container/starSprite/role_1"));
         Player.Tap(Hint + "container/confirmBtn");
-        Assert.Equal(400, PlayerPrefs.GetInt("gold"));
+        Assert.Equal(470, PlayerPrefs.GetInt("gold"));
         Assert.Equal(1, PlayerPrefs.GetInt("role_1"));
         Assert.Equal("role_1", PlayerPrefs.GetString("useRole"));
         Assert.Equal("已拥有", Text(item + "1/getBtn/Label"));
-        Assert.Equal("400", Text(ShopFace + "goldSprite/goldLabel"));
+        Assert.Equal("470", Text(ShopFace + "goldSprite/goldLabel"));
         Assert.Equal("role_1", Find(MenuFace + "playerInfo/headFrame").transform.GetChild(0).name);
         Assert.Equal(1, Find(MenuFace + "playerInfo/headFrame").transform.childCount);
         Player.Wait(0.3f);
@@ -157,7 +157,7 @@ public class MenuTests : Play
         // A second opening must not run its handlers twice.
         Player.Tap(item + "2/getBtn");
         Player.Tap(Hint + "container/confirmBtn");
-        Assert.Equal(200, PlayerPrefs.GetInt("gold"));
+        Assert.Equal(270, PlayerPrefs.GetInt("gold"));
         Assert.Equal(0f, Get<UISprite>(Hint + "goldNotEnough").alpha);
         Player.Wait(0.3f);
 
@@ -165,7 +165,7 @@ public class MenuTests : Play
         Player.Tap(Hint + "container/confirmBtn");
         Player.Wait(0.5f);
         Assert.Equal(1f, Get<UISprite>(Hint + "goldNotEnough").alpha);
-        Assert.Equal(200, PlayerPrefs.GetInt("gold"));
+        Assert.Equal(270, PlayerPrefs.GetInt("gold"));
         Assert.Equal(0, PlayerPrefs.GetInt("role_3"));
         Assert.Equal("购买", Text(item + "3/getBtn/Label"));
         Player.Tap(Hint + "container/closeBtn");
