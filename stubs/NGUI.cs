@@ -69,7 +69,6 @@ public class UIEventListener : MonoBehaviour
 
 public class UIPlaySound : MonoBehaviour
 {
-    public AudioClip audioClip = new AudioClip();
     internal int plays;
 
     internal void Play()
@@ -92,28 +91,14 @@ public class UIDragScrollView : MonoBehaviour
     public UIScrollView scrollView;
 }
 
+/// <summary>There is no atlas of frames to step through, so playing changes nothing that shows.</summary>
 public class UISpriteAnimation : MonoBehaviour
 {
     public int framesPerSecond = 30;
-    internal int frame;
-    bool playing;
-    float timer;
 
-    public void Play() { playing = true; }
-    public void Pause() { playing = false; }
-
-    public void ResetToBeginning()
-    {
-        frame = 0;
-        timer = 0;
-    }
-
-    void Update()
-    {
-        if (!playing) { return; }
-        timer += Time.deltaTime;
-        frame = (int)(timer * framesPerSecond);
-    }
+    public void Play() { }
+    public void Pause() { }
+    public void ResetToBeginning() { }
 }
 
 public abstract class UITweener : MonoBehaviour

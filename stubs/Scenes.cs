@@ -3,9 +3,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class Scenes
+internal static class Scenes
 {
-    public static readonly string[] buildOrder = { "Start", "Menu", "Game" };
+    internal static readonly string[] buildOrder = { "Start", "Menu", "Game" };
 
     static GameObject Node(GameObject parent, string name, float x, float y, params Type[] types)
     {

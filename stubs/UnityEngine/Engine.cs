@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public static class Engine
+    internal static class Engine
     {
         class Scheduled
         {
@@ -25,12 +25,12 @@ namespace UnityEngine
         internal static int frame;
         internal static string sceneName;
         internal static int sceneIndex;
-        public static bool quit;
+        internal static bool quit;
 
-        public static float time { get { return frame * Time.deltaTime; } }
+        internal static float time { get { return frame * Time.deltaTime; } }
 
         /// <summary>Ends everything that is running, as a fresh start of the player does.</summary>
-        public static void Reset()
+        internal static void Reset()
         {
             foreach (GameObject root in roots.ToArray()) { Kill(root); }
             roots.Clear();
@@ -43,7 +43,7 @@ namespace UnityEngine
             Input.mouseUp = Input.escape = false;
         }
 
-        public static void LoadScene(string name)
+        internal static void LoadScene(string name)
         {
             foreach (GameObject root in roots.ToArray())
             {
@@ -55,7 +55,7 @@ namespace UnityEngine
             foreach (GameObject root in Scenes.Build(name)) { Place(root, null); }
         }
 
-        public static void Frame()
+        internal static void Frame()
         {
             for (bool more = true; more;)
             {
@@ -224,7 +224,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message by name, whatever its access; an exception is printed and the frame goes on.</summary>
-        public static void Send(Component target, string message, params object[] args)
+        internal static void Send(Component target, string message, params object[] args)
         {
             MethodInfo m = Method(target.GetType(), message);
             if (m == null) { return; }
@@ -255,7 +255,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message to every behaviour of every root, as the engine does for the application's events.</summary>
-        public static void Broadcast(string message, params object[] args)
+        internal static void Broadcast(string message, params object[] args)
         {
             foreach (GameObject root in roots.ToArray()) { Broadcast(root, message, args); }
         }
@@ -269,7 +269,7 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray()) { Broadcast(child.gameObject, message, args); }
         }
 
-        public static void Quit()
+        internal static void Quit()
         {
             Broadcast("OnApplicationQuit");
             quit = true;
@@ -295,7 +295,7 @@ namespace UnityEngine
     public static class Application
     {
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static void Quit() { Engine.Quit(); }
+        internal static void Quit() { Engine.Quit(); }
     }
 
     public static class Screen
@@ -325,10 +325,10 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public float volume = 1;
-        internal bool paused;
         internal List<AudioClip> played = new List<AudioClip>();
 
-        public void Pause() { paused = true; }
+        /// <summary>No sound is played, so there is nothing to pause.</summary>
+        public void Pause() { }
         public void PlayOneShot(AudioClip clip) { played.Add(clip); }
     }
 
@@ -395,7 +395,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static void LoadSceneAsync(string sceneName) { Engine.RequestScene(sceneName); }
+        internal static void LoadSceneAsync(string sceneName) { Engine.RequestScene(sceneName); }
         public static Scene GetActiveScene() { return new Scene { name = Engine.sceneName, buildIndex = Engine.sceneIndex }; }
     }
 }

@@ -78,7 +78,6 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
@@ -91,7 +90,7 @@ namespace UnityEngine
     /// <summary>A turn about z: the only kind the scripts build.</summary>
     public struct Quaternion
     {
-        public float angle;
+        internal float angle;
 
         public static Quaternion Euler(float x, float y, float z) { return new Quaternion { angle = z }; }
 
@@ -138,7 +137,7 @@ namespace UnityEngine
 
         public static void InitState(int seed) { random = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
+        public static float Range(float min, float max) { return min + (max - min) * random.Next(0, 16777217) / 16777216f; }
     }
 
     public enum KeyCode { Escape }
