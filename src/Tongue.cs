@@ -25,7 +25,7 @@ public class Tongue : MonoBehaviour
         if(other.CompareTag(rf.team==RoleFunction.Team.A?"TeamB":"TeamA"))
         {
             RoleFunction func=other.GetComponent<RoleFunction>();
-            if(func==null||func.isCaught||func.isDeath)
+            if(func.isCaught||func.isDeath)
             {
                 return;
             }

@@ -62,10 +62,10 @@ public class TongueParent : MonoBehaviour
 
     void Update()
     {
+        // Lengths are in the role's parent space, so the tip's offset inside the scaled role is
+        // divided by the body scale.
         if(catchObstacle&&!isBack)
         {
-            // Distances are in the role's parent space; the tip's local offset is divided by the
-            // body scale.
             rf.transform.localPosition=Vector2.MoveTowards(rf.transform.localPosition,obstaclePoint,speed*Time.deltaTime);
             length=Vector2.Distance(rf.transform.localPosition,obstaclePoint);
             if(length<=rf.widget.localSize.x*0.5f*rf.bodyScale)
@@ -102,7 +102,6 @@ public class TongueParent : MonoBehaviour
     public void Back()
     {
         catchTarget=null;
-        tongue.localPosition=Vector3.zero;
         gameObject.SetActive(false);
         rf.tongueCooling=true;
         if(catchObstacle)

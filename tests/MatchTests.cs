@@ -73,7 +73,13 @@ public class MatchTests : Play
         Place(Manager.teamA[1].GetComponent<RoleFunction>(), -100, 0, Vector2.right);
         Place(bot, 150, 0, Vector2.right);
         Player.Tap(Camera + "tongueBtn");
-        Player.Wait(0.4f);
+        float closest = float.MaxValue;
+        for (int i = 0; i < 20; i++)
+        {
+            Player.Wait(0.02f);
+            closest = Math.Min(closest, Vector2.Distance(bot.transform.localPosition, Me.transform.localPosition));
+        }
+        Assert.InRange(closest, 60, 100);
         Assert.False(bot.isCaught);
         Assert.InRange(bot.transform.localPosition.x, -300, -82);
         Assert.True(bot.anotherArea);
