@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The tongue's root on the role. Each activation is one lick: the tip runs out along the role's
-/// facing to tongueLenght and comes back; back at the mouth the object switches itself off and the
-/// cooldown starts.
+/// The tongue's root on the role. Each activation is one lick: the tip runs out along the way the
+/// role faced when it licked, to tongueLenght, and comes back; back at the mouth the object
+/// switches itself off and the cooldown starts.
 /// </summary>
 public class TongueParent : MonoBehaviour
 {
@@ -18,6 +18,7 @@ public class TongueParent : MonoBehaviour
     float length;
     float speed=2000;
     int tongueLenght=450;
+    Vector3 direction;
     Vector3 obstaclePoint;
     bool oneRun;
 
@@ -37,6 +38,9 @@ public class TongueParent : MonoBehaviour
             return;
         }
         Init();
+        // The role may turn while the tongue is out (the AI turns to its next target at once), so
+        // the tongue keeps the way it was sent.
+        direction=rf.transform.up;
         MusicManager._instance.SoundManager(rf._audio,0);
     }
 
@@ -55,13 +59,14 @@ public class TongueParent : MonoBehaviour
     public void CatchObstacle()
     {
         catchObstacle=true;
-        obstaclePoint=rf.transform.localPosition+rf.transform.up*length;
+        obstaclePoint=rf.transform.localPosition+direction*length;
         rf.col.enabled=false;
         rf.isWalk=false;
     }
 
     void Update()
     {
+        transform.up=direction;
         // Lengths are in the role's parent space, so the tip's offset inside the scaled role is
         // divided by the body scale.
         if(catchObstacle&&!isBack)

@@ -93,7 +93,9 @@ public class MatchTests : Play
         Me.DetectionArea();
         Assert.False(Active(Camera + "pawBtn"));
         Player.Tap(Camera + "tongueBtn");
+        Player.Stick(0, -100);
         Player.Wait(0.5f);
+        Player.Stick(0, 0);
         Assert.InRange(Me.transform.localPosition.x, -250, -100);
         Assert.False(Me.anotherArea);
         Assert.True(Active(Camera + "pawBtn"));
