@@ -41,7 +41,7 @@ internal static class Scenes
         return go;
     }
 
-    static void Tween<T>(GameObject go, Vector3 from, Vector3 to, float duration, UITweener.Style style) where T : UITweener
+    static void Tween<T>(GameObject go, Vector3 from, Vector3 to, float duration, UITweener.Style style = UITweener.Style.Once) where T : UITweener
     {
         UITweener tween = go.AddComponent<T>();
         tween.duration = duration;
@@ -66,12 +66,11 @@ internal static class Scenes
         box.isTrigger = trigger;
     }
 
-    static GameObject Wall(GameObject root, string name, string tag, float x, float y, float width, float height)
+    static void Wall(GameObject root, string name, string tag, float x, float y, float width, float height)
     {
         GameObject go = Node(root, name, x, y);
         go.tag = tag;
         Box(go, width, height, false);
-        return go;
     }
 
     internal static List<GameObject> Build(string scene)
@@ -110,7 +109,7 @@ internal static class Scenes
         Node(info, "expSlider", 220, -40, typeof(UISlider));
 
         GameObject shop = Off(Node(root, "shopFace", 1280, 0, typeof(ShopFace)));
-        Tween<TweenPosition>(shop, new Vector3(1280, 0), Vector3.zero, 0.3f, UITweener.Style.Once);
+        Tween<TweenPosition>(shop, new Vector3(1280, 0), Vector3.zero, 0.3f);
         GameObject scroll = Node(shop, "Scroll View", typeof(UIScrollView));
         GameObject roles = Node(scroll, "roles", typeof(UIDragScrollView));
         roles.GetComponent<UIDragScrollView>().scrollView = scroll.GetComponent<UIScrollView>();
@@ -127,16 +126,16 @@ internal static class Scenes
         GameObject hint = Off(Node(shop, "GetRoleHintFace", typeof(GetRoleHintFace)));
         GameObject container = Node(hint, "container");
         container.transform.localScale = Vector3.zero;
-        Tween<TweenScale>(container, Vector3.zero, new Vector3(1, 1, 1), 0.2f, UITweener.Style.Once);
+        Tween<TweenScale>(container, Vector3.zero, new Vector3(1, 1, 1), 0.2f);
         Node(container, "starSprite", 0, 60);
         Label(container, "priceLabel", "", 0, -60);
         Node(container, "closeBtn", 200, 150, typeof(UIButton), typeof(UIPlaySound));
         Node(container, "confirmBtn", 0, -150, typeof(UIButton), typeof(UIPlaySound));
         GameObject notEnough = Sprite(hint, "goldNotEnough", "金币不足", 300, 60);
-        Tween<TweenAlpha>(notEnough, Vector3.zero, new Vector3(1, 0), 0.5f, UITweener.Style.Once);
+        Tween<TweenAlpha>(notEnough, Vector3.zero, new Vector3(1, 0), 0.5f);
 
         GameObject guide = Off(Node(root, "guideFace", typeof(GuideFace)));
-        Tween<TweenScale>(guide, new Vector3(1, 1, 1), Vector3.zero, 0.3f, UITweener.Style.Once);
+        Tween<TweenScale>(guide, new Vector3(1, 1, 1), Vector3.zero, 0.3f);
         guide.AddComponent<UI2DSprite>();
         guide.GetComponent<GuideFace>().nextSprite = new UnityEngine.Sprite { name = "guide_1" };
         Sprite(guide, "nextBtn", "nextBtn", 150, 60, 500, -300).AddComponent<UIButton>();
@@ -175,7 +174,7 @@ internal static class Scenes
         rebirth.AddComponent<UISpriteAnimation>();
         Label(Node(rebirth, "describe", 0, -150), "describeLabel", "");
         GameObject crown = Sprite(camera, "crown", "crown", 60, 40);
-        Tween<TweenScale>(crown, Vector3.zero, new Vector3(1, 1, 1), 0.3f, UITweener.Style.Once);
+        Tween<TweenScale>(crown, Vector3.zero, new Vector3(1, 1, 1), 0.3f);
 
         GameObject score = Node(camera, "scoreFace", typeof(ScoreFace));
         Label(Node(score, "teamAWeightSprite", -150, 320), "teamALabel", "0");
@@ -197,7 +196,7 @@ internal static class Scenes
         }
 
         GameObject result = Node(camera, "resultFace", 0, 720, typeof(ResultFace));
-        Tween<TweenPosition>(result, new Vector3(0, 720), Vector3.zero, 0.3f, UITweener.Style.Once);
+        Tween<TweenPosition>(result, new Vector3(0, 720), Vector3.zero, 0.3f);
         for (int i = 0; i < 10; i++)
         {
             GameObject row = Node(result, "row_" + i, i < 5 ? -320 : 320, 200 - 90 * (i % 5), typeof(ScoreInfo));
@@ -215,7 +214,7 @@ internal static class Scenes
 
         GameObject reward = Off(Sprite(camera, "rewardFace", "rewardFace", 600, 500));
         reward.transform.localScale = Vector3.zero;
-        Tween<TweenScale>(reward, Vector3.zero, new Vector3(1, 1, 1), 0.3f, UITweener.Style.Once);
+        Tween<TweenScale>(reward, Vector3.zero, new Vector3(1, 1, 1), 0.3f);
         reward.AddComponent<AudioSource>();
         reward.AddComponent<RewardFace>();
         Sprite(reward, "headFrame", "headFrame", 150, 150, 0, 100);
@@ -298,7 +297,7 @@ internal static class Scenes
     static GameObject Attack()
     {
         GameObject attack = Node(null, "attack", 0, 200, typeof(Paw));
-        Tween<TweenRotation>(attack, new Vector3(0, 0, 60), new Vector3(0, 0, -60), 0.2f, UITweener.Style.Once);
+        Tween<TweenRotation>(attack, new Vector3(0, 0, 60), new Vector3(0, 0, -60), 0.2f);
         Box(attack, 350, 350, true);
         GameObject effect = Sprite(Node(attack, "weapEffect"), "weapEffect", "weapEffect_0", 300, 300);
         effect.AddComponent<UISpriteAnimation>();
@@ -309,7 +308,7 @@ internal static class Scenes
     {
         GameObject boom = Sprite(null, "boomEffect", "boom_0", 300, 300);
         boom.AddComponent<UISpriteAnimation>();
-        Tween<TweenAlpha>(boom, new Vector3(1, 0), Vector3.zero, 0.5f, UITweener.Style.Once);
+        Tween<TweenAlpha>(boom, new Vector3(1, 0), Vector3.zero, 0.5f);
         boom.AddComponent<AudioSource>();
         boom.AddComponent<BoomEffect>();
         return boom;
@@ -318,7 +317,7 @@ internal static class Scenes
     static GameObject Diamond()
     {
         GameObject gem = Sprite(null, "diamond", "diamond", 30, 30);
-        Tween<TweenScale>(gem, Vector3.zero, new Vector3(1, 1, 1), 0.3f, UITweener.Style.Once);
+        Tween<TweenScale>(gem, Vector3.zero, new Vector3(1, 1, 1), 0.3f);
         Box(gem, 40, 40, true);
         gem.GetComponent<BoxCollider2D>().enabled = false;
         gem.AddComponent<Diamond>();
