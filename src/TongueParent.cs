@@ -67,8 +67,6 @@ public class TongueParent : MonoBehaviour
     void Update()
     {
         transform.up=direction;
-        // Lengths are in the role's parent space, so the tip's offset inside the scaled role is
-        // divided by the body scale.
         if(catchObstacle&&!isBack)
         {
             rf.transform.localPosition=Vector2.MoveTowards(rf.transform.localPosition,obstaclePoint,speed*Time.deltaTime);
@@ -97,6 +95,8 @@ public class TongueParent : MonoBehaviour
                 return;
             }
         }
+        // Lengths are in the role's parent space, so the tip's offset inside the scaled role is
+        // divided by the body scale.
         tongue.localPosition=new Vector2(0,length/rf.transform.localScale.y);
     }
 
@@ -107,6 +107,8 @@ public class TongueParent : MonoBehaviour
     public void Back()
     {
         catchTarget=null;
+        // The tip goes back to the mouth first: a released role is nudged toward it.
+        tongue.localPosition=Vector3.zero;
         gameObject.SetActive(false);
         rf.tongueCooling=true;
         if(catchObstacle)

@@ -7,10 +7,21 @@ using UnityEngine;
 public class TriggerView : MonoBehaviour
 {
     Transform catcher;
+    RoleFunction rf;
 
     void Awake()
     {
+        rf=transform.parent.GetComponent<RoleFunction>();
         gameObject.SetActive(false);
+    }
+
+    void Update()
+    {
+        // A catcher that dies lets its role go without closing this view.
+        if(!rf.isCaught)
+        {
+            CloseTriggerView();
+        }
     }
 
     public void Caught(Transform catcher)

@@ -88,6 +88,15 @@ public class MatchTests : Play
         Player.Wait(0.3f);
         Assert.True(bot.isDeath);
 
+        RoleFunction dragged = Bot(1);
+        Place(Me, -120, -450, Vector2.right);
+        Place(dragged, 90, -450, Vector2.right);
+        Player.Stick(100, 0);
+        Player.Tap(Camera + "tongueBtn");
+        Player.Wait(0.4f);
+        Player.Stick(0, 0);
+        Assert.InRange(dragged.transform.localPosition.x, -300, -50);
+
         Player.Wait(0.5f);
         Place(Me, 100, 150, Vector2.left);
         Me.DetectionArea();
@@ -179,16 +188,23 @@ public class MatchTests : Play
     public void DeathShowsTheRebirthTipAndTheRoleComesBackAtItsEdge()
     {
         ToGame();
-        RoleFunction killer = Bot(0);
+        RoleFunction killer = Bot(0), held = Bot(1);
         int weight = killer.curWeight + 50;
         Me.Damage(killer);
         Me.Damage(killer);
         Assert.Equal(6, Me.curWeight);
         Assert.Equal(weight, killer.curWeight);
         Assert.Equal(1, killer.kills);
-        Player.Wait(0.3f);
+        Place(Me, -120, -450, Vector2.right);
+        Place(held, 200, -450, Vector2.right);
+        Player.Tap(Camera + "tongueBtn");
+        Player.Wait(0.16f);
+        Assert.True(held.isCaught);
+        Player.Wait(0.14f);
         Assert.False(Me.gameObject.activeSelf);
         Assert.True(Me.isDeath);
+        Assert.False(held.isCaught);
+        Assert.False(held.triggerView.gameObject.activeSelf);
         Assert.True(Active("UI Root/boomEffect"));
         Assert.True(Active(Camera + "rebirthTime"));
         Assert.Equal("吐舌头的时候可以移动", Text(Camera + "rebirthTime/describe/describeLabel"));
