@@ -380,6 +380,14 @@ public class RoleFunction : MonoBehaviour
             }
             rf.curWeight+=50;
             rf.kills+=1;
+            if(rf.team==Team.A)
+            {
+                scoreFace.UpdateTeamAWeight();
+            }
+            else
+            {
+                scoreFace.UpdateTeamBWeight();
+            }
             // Death and Rebirth run through Invoke by name, so renaming those methods breaks them
             // silently.
             Invoke("Death",0.2f);

@@ -139,6 +139,7 @@ public class MatchTests : Play
         Assert.Equal(1, Me.kills);
         Assert.Equal("1", Text(ScoreFace + "playerInfo/killLabel"));
         Assert.Equal(weight, Me.curWeight);
+        Assert.Equal(Manager.teamA.Sum(t => t.GetComponent<RoleFunction>().curWeight).ToString(), Text(ScoreFace + "teamAWeightSprite/teamALabel"));
         Player.Wait(0.2f);
         Assert.True(bot.isDeath);
     }
