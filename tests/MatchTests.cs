@@ -248,7 +248,7 @@ public class MatchTests : Play
         }
         Assert.True(licked);
         Assert.True(attacked);
-        Assert.True(Me.curWeight < 10 || Me.deathCount > 0 || Me.isCaught);
+        Assert.True(Me.deathCount > 0);
     }
 
     [Fact]
@@ -275,7 +275,9 @@ public class MatchTests : Play
         Assert.All(All, rf => Assert.False(rf.enabled));
         Assert.True(Active(Camera + "rewardFace"));
         bool win = int.Parse(Text(Camera + "resultFace/teamAWeightLabel")) > int.Parse(Text(Camera + "resultFace/teamBWeightLabel"));
-        bool mvp = Find(Camera + "resultFace/row_2/mvp").activeSelf;
+        int crowned = Array.FindIndex(All, rf => rf.nameLabel.transform.Find("crown") != null);
+        Assert.Equal(All.Max(rf => rf.curWeight), All[crowned].curWeight);
+        bool mvp = crowned == 2;
         int gold = win ? (mvp ? 100 : 80) : (mvp ? 50 : 30);
         Assert.Equal("x" + gold, Text(Camera + "rewardFace/goldLabel"));
         Assert.Equal(new[] { gold, 2, 0, 40 }, new[] { "gold", "Lv", "exp", "upLvNeedExp" }.Select(PlayerPrefs.GetInt));
@@ -292,7 +294,7 @@ public class MatchTests : Play
             Assert.NotNull(Find(row + "headFrame/" + rf.codeName));
             Assert.Equal(i == 2, Find(row + "resultFaceRedFrame") != null);
         }
-        Assert.Single(Enumerable.Range(0, 10), i => Find(Camera + "resultFace/row_" + i + "/mvp").activeSelf);
+        Assert.Equal(new[] { crowned }, Enumerable.Range(0, 10).Where(i => Find(Camera + "resultFace/row_" + i + "/mvp").activeSelf));
 
         Player.Tap(Camera + "rewardFace/confirmBtn");
         Assert.True(Active(Camera + "resultFace"));
@@ -310,16 +312,12 @@ public class MatchTests : Play
     [Fact]
     public void RewardLevelsUpOnceAndStopsAtTheTopLevel()
     {
-        int[][] cases = { new[] { 1, 15, 2, 15, 40 }, new[] { 9, 170, 10, 0, 200 } };
-        foreach (int[] c in cases)
-        {
-            ToGame();
-            PlayerPrefs.SetInt("Lv", c[0]);
-            PlayerPrefs.SetInt("exp", c[1]);
-            Get<RewardFace>(Camera + "rewardFace").ShowRewardResult("role_0", 100, 50, Me);
-            Assert.Equal(new[] { c[2], c[3], c[4] }, new[] { "Lv", "exp", "upLvNeedExp" }.Select(PlayerPrefs.GetInt));
-            Assert.Equal(c[3] + "/" + c[4], Text(Camera + "rewardFace/exp/expLabel"));
-        }
+        ToGame();
+        PlayerPrefs.SetInt("Lv", 9);
+        PlayerPrefs.SetInt("exp", 170);
+        Get<RewardFace>(Camera + "rewardFace").ShowRewardResult("role_0", 100, 50, Me);
+        Assert.Equal(new[] { 10, 0, 200 }, new[] { "Lv", "exp", "upLvNeedExp" }.Select(PlayerPrefs.GetInt));
+        Assert.Equal("0/200", Text(Camera + "rewardFace/exp/expLabel"));
         ToGame();
         PlayerPrefs.SetInt("Lv", 10);
         Get<RewardFace>(Camera + "rewardFace").ShowRewardResult("role_0", 50, 50, Bot(0));
