@@ -246,6 +246,11 @@ public class AI : MonoBehaviour
 	private Transform ChooseTarget()
 	{
 		CanLickTarget();
+		if (canLickTarget.Count == 0)
+		{
+			Init();
+			return null;
+		}
 		if (canLickTarget.Count <= 1)
 		{
 			return canLickTarget[0];

@@ -138,7 +138,7 @@ public class RewardFace : MonoBehaviour
         if (Lv == LvDataArray.Length - 1)
         {
             expLabel.text = "0/0";
-            LvLabel.text = Lv.ToString();
+            LvLabel.text = "Lv." + Lv;
             return;
         }
         // At most one level per call; leftover carries over. Example: exp 15, need 30, add 20

@@ -163,7 +163,7 @@ public class ScoreFace : MonoBehaviour
             // The crown shifts left by 50 per character for names under 7 characters. For example,
             // a 4-character name gives j=3, so x = -280+100 = -180.
             int j=rfList[0].nameLabel.text.Length-1;
-            if(j>=7)
+            if(j>=6)
             {
                 crown.localPosition=new Vector2(-280,10);
             }

@@ -249,6 +249,10 @@ public class MatchTests : Play
         Assert.True(licked);
         Assert.True(attacked);
         Assert.True(Me.deathCount > 0);
+
+        foreach (RoleFunction rf in Manager.teamB.Select(t => t.GetComponent<RoleFunction>())) { while (rf.curWeight >= 10) { rf.Damage(Me); } }
+        Player.Wait(2.9f);
+        Assert.DoesNotContain(Manager.teamA.Select(t => t.GetComponent<AI>()), ai => ai != null && ai.state == AI.State.Lick && ai.target == null);
     }
 
     [Fact]
@@ -322,7 +326,7 @@ public class MatchTests : Play
         PlayerPrefs.SetInt("Lv", 10);
         Get<RewardFace>(Camera + "rewardFace").ShowRewardResult("role_0", 50, 50, Bot(0));
         Assert.Equal("0/0", Text(Camera + "rewardFace/exp/expLabel"));
-        Assert.Equal("10", Text(Camera + "rewardFace/lvLabel"));
+        Assert.Equal("Lv.10", Text(Camera + "rewardFace/lvLabel"));
         Assert.Equal(80, PlayerPrefs.GetInt("gold"));
     }
 
