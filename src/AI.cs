@@ -25,7 +25,7 @@ public class AI : MonoBehaviour
 	private float eatTime = 3;
 	private float lickTime = 4;
 	private float attackTime = 7;
-	private int tongueLenght = 450;
+	private int tongueLength = 450;
 	private int lickCount = 2;
 
 	void Start()
@@ -73,7 +73,7 @@ public class AI : MonoBehaviour
 			{
 				if (state == State.Lick)
 				{
-					if (Vector2.Distance(target.localPosition, transform.localPosition) > tongueLenght)
+					if (Vector2.Distance(target.localPosition, transform.localPosition) > tongueLength)
 					{
 						Init();
 					}
@@ -151,7 +151,7 @@ public class AI : MonoBehaviour
 						}
 					}
 				}
-				else if (Vector2.Distance(transform.localPosition, target.localPosition) > tongueLenght)
+				else if (Vector2.Distance(transform.localPosition, target.localPosition) > tongueLength)
 				{
 					lickCurCount = 0;
 					Init();
@@ -200,7 +200,7 @@ public class AI : MonoBehaviour
 				// GoHome turns and moves itself, because the shared block at the end skips this
 				// state.
 				transform.up = Vector2.Lerp(transform.up, targetDir, Time.deltaTime * turnSpeed);
-				if (Vector2.Distance(transform.localPosition, target.localPosition) > tongueLenght)
+				if (Vector2.Distance(transform.localPosition, target.localPosition) > tongueLength)
 				{
 					rf.Move();
 				}

@@ -8,7 +8,7 @@ public class DiamondManager : MonoBehaviour
 	public Queue<GameObject> diamondPool = new Queue<GameObject>();
 
 	int smallSize = 30;
-	int middleSie = 55;
+	int middleSize = 55;
 	int largeSize = 75;
 	int superSize = 70;
 	int smallScore = 1;
@@ -64,7 +64,7 @@ public class DiamondManager : MonoBehaviour
 			}
 			else if (middleCount > 0)
 			{
-				diamondGo.GetComponent<UIWidget>().width = middleSie;
+				diamondGo.GetComponent<UIWidget>().width = middleSize;
 				diamondGo.GetComponent<Diamond>().score = middleScore;
 				middleCount--;
 			}

@@ -33,7 +33,7 @@ public class GameManager : MonoBehaviour
 	}
 
 	private int createWhich = 3;
-	private void JudgeCreatSpecialRole()
+	private void JudgeCreateSpecialRole()
 	{
 		if (Random.Range(0, 10) < 5)
 		{

@@ -7,8 +7,8 @@ public class MatchScreen : MonoBehaviour
         UIWidget widget=GetComponent<UIWidget>();
         // The width follows the screen aspect. A height of 720 on a 1080x1920 screen gives
         // ceil(720 / 1.778) = 405.
-        float l_fRadio= (float)Screen.height / (float)Screen.width;
-        widget.width= Mathf.CeilToInt(widget.height / l_fRadio);
+        float ratio= (float)Screen.height / (float)Screen.width;
+        widget.width= Mathf.CeilToInt(widget.height / ratio);
 
         // Only the first scene starts analytics and moves to the menu after 1.5 seconds.
         if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex==0)

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Rank : MonoBehaviour
 {
-    UILabel nameLabl;
+    UILabel nameLabel;
     UILabel weightLabel;
     UILabel killCountLabel;
     UILabel deathCountLabel;
@@ -11,12 +11,12 @@ public class Rank : MonoBehaviour
     /// </summary>
     public void UpdateShow(string name, Color nameColor, int weight, int killCount, int deathCount)
     {
-        nameLabl = transform.Find("nameLabel").GetComponent<UILabel>();
+        nameLabel = transform.Find("nameLabel").GetComponent<UILabel>();
         weightLabel = transform.Find("weightLabel").GetComponent<UILabel>();
         killCountLabel = transform.Find("killCountLabel").GetComponent<UILabel>();
         deathCountLabel = transform.Find("deathCountLabel").GetComponent<UILabel>();
-        nameLabl.text = name;
-        nameLabl.color = nameColor;
+        nameLabel.text = name;
+        nameLabel.color = nameColor;
         weightLabel.text = weight.ToString();
         killCountLabel.text = killCount.ToString();
         deathCountLabel.text = deathCount.ToString();

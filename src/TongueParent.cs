@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The tongue's root on the role. Each activation is one lick: the tip runs out along the way the
-/// role faced when it licked, to tongueLenght, and comes back; back at the mouth the object
+/// role faced when it licked, to tongueLength, and comes back; back at the mouth the object
 /// switches itself off and the cooldown starts.
 /// </summary>
 public class TongueParent : MonoBehaviour
@@ -17,7 +17,7 @@ public class TongueParent : MonoBehaviour
     Transform tongue;
     float length;
     float speed=2000;
-    int tongueLenght=450;
+    int tongueLength=450;
     Vector3 direction;
     Vector3 obstaclePoint;
     bool oneRun;
@@ -80,9 +80,9 @@ public class TongueParent : MonoBehaviour
         else if(!isBack)
         {
             length+=speed*Time.deltaTime;
-            if(length>=tongueLenght)
+            if(length>=tongueLength)
             {
-                length=tongueLenght;
+                length=tongueLength;
                 isBack=true;
             }
         }
