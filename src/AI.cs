@@ -33,7 +33,6 @@ public class AI : MonoBehaviour
 		Instantiate(Resources.Load("Prefab/view", typeof(GameObject)), transform);
 		gameManager = transform.parent.GetComponent<GameManager>();
 		rf = GetComponent<RoleFunction>();
-		otherTeam = new Transform[gameManager.teamB.Length];
 		if (rf.team == RoleFunction.Team.A)
 		{
 			otherTeam = gameManager.teamB;

@@ -7,7 +7,7 @@ public class MatchScreen : MonoBehaviour
         UIWidget widget=GetComponent<UIWidget>();
         // The width follows the screen aspect. A height of 720 on a 1080x1920 screen gives
         // ceil(720 / 1.778) = 405.
-        float ratio= (float)Screen.height / (float)Screen.width;
+        float ratio= (float)Screen.height / Screen.width;
         widget.width= Mathf.CeilToInt(widget.height / ratio);
 
         // Only the first scene starts analytics and moves to the menu after 1.5 seconds.

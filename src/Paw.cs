@@ -22,7 +22,7 @@ public class Paw : MonoBehaviour
         from = tweenR.from;
         to = tweenR.to;
         weapEffect = transform.Find("weapEffect");
-        weapEffectAnim = weapEffect.transform.Find("weapEffect").GetComponent<UISpriteAnimation>();
+        weapEffectAnim = weapEffect.Find("weapEffect").GetComponent<UISpriteAnimation>();
         weapEffectAnim.enabled = true;
         weapEffectAnim.Pause();
     }
@@ -93,6 +93,6 @@ public class Paw : MonoBehaviour
         box.enabled = true;
         weapEffect.parent = transform;
         // Flips the effect horizontally so the next swing, which goes the other way, is mirrored.
-        weapEffect.transform.localScale = new Vector3(-weapEffect.localScale.x, weapEffect.localScale.y, 1);
+        weapEffect.localScale = new Vector3(-weapEffect.localScale.x, weapEffect.localScale.y, 1);
     }
 }

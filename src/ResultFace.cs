@@ -73,7 +73,7 @@ public class ResultFace : MonoBehaviour
     {
         for (int i = 0; i < teamAList.Count; i++)
         {
-            bool mvp = teamAList[i] == mvpRf ? true : false;
+            bool mvp = teamAList[i] == mvpRf;
             teamAResultInfo[i].GetComponent<ScoreInfo>().ShowResultInfo(teamAList[i].codeName, teamAList[i].nameLabel.text, teamAList[i].curWeight.ToString(), teamAList[i].kills.ToString(), mvp);
             if (teamAList[i].isPlayer)
             {
@@ -82,7 +82,7 @@ public class ResultFace : MonoBehaviour
         }
         for (int i = 0; i < teamBList.Count; i++)
         {
-            bool mvp = teamBList[i] == mvpRf ? true : false;
+            bool mvp = teamBList[i] == mvpRf;
             teamBResultInfo[i].GetComponent<ScoreInfo>().ShowResultInfo(teamBList[i].codeName, teamBList[i].nameLabel.text, teamBList[i].curWeight.ToString(), teamBList[i].kills.ToString(), mvp);
 
         }

@@ -90,7 +90,7 @@ public class RewardFace : MonoBehaviour
         if (skinName == "role_1")
         {
             // A mirrored background swaps the default skin for role_2.
-            if (FindObjectOfType<UIRoot>().transform.Find("bg").transform.localScale.x == -1)
+            if (FindObjectOfType<UIRoot>().transform.Find("bg").localScale.x == -1)
             {
 
                 skinName = "role_2";
@@ -159,7 +159,7 @@ public class RewardFace : MonoBehaviour
             exp = addExp + exp;
         }
         // Progress is against the requirement of the level now held.
-        expSlider.value = (float)exp / (float)LvDataList[Lv - 1].upLvNeedExp;
+        expSlider.value = (float)exp / LvDataList[Lv - 1].upLvNeedExp;
         expLabel.text = exp + "/" + LvDataList[Lv - 1].upLvNeedExp;
         LvLabel.text = "Lv." + Lv;
         PlayerPrefs.SetInt("exp", exp);

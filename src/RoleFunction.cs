@@ -96,7 +96,6 @@ public class RoleFunction : MonoBehaviour
         nameLabel = _nameLabel.GetComponent<UILabel>();
         attack= (GameObject)Instantiate(Resources.Load("Prefab/attack", typeof(GameObject)),transform);
         triggerView=((GameObject)Instantiate(Resources.Load("Prefab/triggerView", typeof(GameObject)),transform)).GetComponent<TriggerView>();
-        _audio=GetComponent<AudioSource>();
         boomEffect= (GameObject)Instantiate(Resources.Load("Prefab/boomEffect", typeof(GameObject)),transform);
         boomAudio=boomEffect.GetComponent<AudioSource>();
 
@@ -203,7 +202,7 @@ public class RoleFunction : MonoBehaviour
             // deactivated, the catch is over.
             if(catchMeTongue.parent.gameObject.activeSelf)
             {
-                transform.position=catchMeTongue.transform.position;
+                transform.position=catchMeTongue.position;
             }
             else
             {
